@@ -31,9 +31,8 @@ public class ButtonTrigger : MonoBehaviour {
 					sound.Activate ();
 				}
 			}
-			// curPos is a running total, so each step moves further. With deltaTime 0.02 the moves
-			// are 0.02, then 0.04.
-			transform.localPosition += new Vector3 (0f, curPos, 0f);
+			// curPos is the total sink, so the button sits curPos below its initial position.
+			transform.localPosition = initialPos + new Vector3 (0f, curPos, 0f);
 		}
 	}
 

@@ -22,9 +22,9 @@ public class Elevator : MonoBehaviour {
 	}
 
 	IEnumerator MoveUp() {
-		// The distance is counted in speed units per step, so speed 1 with distance 1 gives two
-		// moves. Deactivate only pauses, because curDistance keeps the progress.
-		while (curDistance <= distance) {
+		// Moves by speed a step until it has gone distance, so speed 1 with distance 1 gives one
+		// move. Deactivate only pauses, because curDistance keeps the progress.
+		while (curDistance < distance) {
 			transform.position += direction * speed;
 			curDistance += speed;
 			yield return new WaitForSeconds (.01f);

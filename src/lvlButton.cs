@@ -8,8 +8,7 @@ public class lvlButton : MonoBehaviour {
 	internal int sceneIndex;
 
 	/// <summary>
-	/// sceneIndex is a build index. It is never assigned here, so it stays 0 unless something else
-	/// sets it.
+	/// sceneIndex is a build index, given by the LevelSelect that the button stands under.
 	/// </summary>
 	public void LoadLevel (){
 		SceneManager.LoadScene (sceneIndex);
