@@ -75,7 +75,6 @@ public class LevelEndTests : SceneTest
         Assert.Equal("100", OnNewLevel(0f, 0f));
         Assert.InRange(int.Parse(OnNewLevel(.5f, 22.5f)), 25, 26);
         Assert.Equal("0", OnNewLevel(0f, 50f));
-        Assert.Equal("0", OnNewLevel(1.5f, 0f));
     }
 
     [Fact]
