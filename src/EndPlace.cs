@@ -16,7 +16,7 @@ public class EndPlace : MonoBehaviour {
 		if (coll.gameObject.CompareTag ("Cargo") && !cargoStopped && !LevelManager.Instance.completed) {
 			block = coll.gameObject.GetComponent<Rigidbody2D> ();
 			// The score is taken only when the cargo rests on the platform.
-			if (block.velocity.magnitude < .2f && block.angularVelocity < .1f) {
+			if (block.velocity.magnitude < .2f && Mathf.Abs (block.angularVelocity) < .1f) {
 				cargoStopped = true;
 				showResult ();
 			}

@@ -42,13 +42,14 @@ public class Rope : MonoBehaviour {
         jointTarget.GetComponent<DistanceJoint2D>().distance =
             Vector2.Distance(jointTarget.position, connectedTarget.position) / elements;
         joints[elements - 1].GetComponent<DistanceJoint2D>().connectedBody = connectedTarget;
-        for (int y = 0; y < elements-1; y++)
+        for (int y = 0; y < elements; y++)
         {
-            joints[y].GetComponent<DistanceJoint2D>().connectedBody = joints[y+1].GetComponent<Rigidbody2D>();
-            joints[y].GetComponent<CircleCollider2D>().radius = 
-                joints[y].GetComponent<DistanceJoint2D>().distance / 4;
+            if (y < elements - 1)
+                joints[y].GetComponent<DistanceJoint2D>().connectedBody = joints[y+1].GetComponent<Rigidbody2D>();
             joints[y].GetComponent<DistanceJoint2D>().distance =
                 Vector2.Distance(jointTarget.position, connectedTarget.position) / elements;
+            joints[y].GetComponent<CircleCollider2D>().radius = 
+                joints[y].GetComponent<DistanceJoint2D>().distance / 4;
         }
     }
 

@@ -45,7 +45,7 @@ public class SoundController : MonoBehaviour {
         {
             // angularVelocity is in degrees per second.
             if (body.velocity.magnitude > hitVelocity 
-                || body.angularVelocity > 20)
+                || Mathf.Abs(body.angularVelocity) > 20)
             {
                 audioComponent.clip = hitSound;
                 audioComponent.loop = false;
@@ -63,7 +63,7 @@ public class SoundController : MonoBehaviour {
         if (frictionSound && PlayerData.Instance.Sound)
         {
             if (body.velocity.magnitude > hitVelocity
-                || body.angularVelocity > 20)
+                || Mathf.Abs(body.angularVelocity) > 20)
             {
                 audioComponent.clip = frictionSound;
                 audioComponent.loop = false;

@@ -24,6 +24,7 @@ public class SoundManager : MonoBehaviour
             if (instance == null)
             {
                 var go = new GameObject("SoundManager");
+                go.AddComponent<AudioSource>();
                 instance = go.AddComponent(typeof(SoundManager)) as SoundManager;
                 Debug.Log("Could not locate an SoundManager object. SoundManager was generated automatically.");
             }

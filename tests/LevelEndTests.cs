@@ -62,6 +62,9 @@ public class LevelEndTests : SceneTest
         level.cargo.GetComponent<Rigidbody2D>().velocity = new Vector2(1f, 0f);
         Assert.Null(SetDown(.5f, 0f));
         level.cargo.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 0f);
+        level.cargo.GetComponent<Rigidbody2D>().angularVelocity = -30f;
+        Assert.Null(SetDown(.5f, 0f));
+        level.cargo.GetComponent<Rigidbody2D>().angularVelocity = 0f;
         Assert.Equal("50", SetDown(.5f, 30f));
         Assert.True(level.manager.completed);
         Assert.False(level.drone.enabled);
@@ -139,8 +142,8 @@ public class LevelEndTests : SceneTest
             var next = i < 3 ? s[i + 1].GetComponent<Rigidbody2D>() : level.cargo.GetComponent<Rigidbody2D>();
             Assert.Equal(next, s[i].GetComponent<DistanceJoint2D>().connectedBody);
             Assert.Equal(next.position.y, s[i].GetComponent<LineRenderer>().GetPosition(1).y, 4);
+            Assert.Equal(.5f, s[i].GetComponent<DistanceJoint2D>().distance, 4);
         }
-        Assert.Equal(.5f, s[0].GetComponent<DistanceJoint2D>().distance, 4);
     }
 
     [Fact]
@@ -233,5 +236,11 @@ public class LevelEndTests : SceneTest
         copy.AddComponent<SoundManager>();
         Assert.False(copy);
         Assert.Equal(level.soundManager, SoundManager.Instance);
+
+        Object.Destroy(level.soundManager.gameObject);
+        Host.Frames();
+        PlayerData.Instance.Sound = true;
+        SoundManager.Instance.PlayFail();
+        Assert.NotEqual(level.soundManager, SoundManager.Instance);
     }
 }
