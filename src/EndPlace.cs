@@ -40,7 +40,7 @@ public class EndPlace : MonoBehaviour {
 	/// </summary>
 	int CalculateAccuracy(Transform place, Transform block) {
 		float posAccur = Vector2.Distance (place.position, block.position);
-		float rotAccur = Quaternion.Angle (place.rotation, block.transform.rotation);
+		float rotAccur = Quaternion.Angle (place.rotation, block.rotation);
 	
 		float posRes = Mathf.Clamp (1f - posAccur, 0f, 1f);
 
